@@ -358,7 +358,7 @@ namespace richedit_sharp_test
 					start = x.IndexOf("{\\f",koniec);
 					if(start == -1 || start > koniec_wew)
 						break;
-					start = x.IndexOf(" ",start);
+					start = x.IndexOf(" ",start) + 1; //nazwa czcionki zaczyna się za spacją
 					koniec = x.IndexOf(";}",start);
 					czcionki.Add("'"+x.Substring(start, koniec-start)+"'");
 				}while(koniec != koniec_wew);
@@ -369,6 +369,8 @@ namespace richedit_sharp_test
 			if(start != -1)
 			{
 				start += 11;
+				if(x[start] != ';') //Mono nie pisze pustego pierwszego koloru, jego \cf0 to pierwszy kolor z tabeli
+					kolory.Clear();
 				koniec = x.IndexOf(";}",start);
 				string temp;
 				for(i = start; i < koniec; i = koniec_wew + 1)
@@ -428,7 +430,7 @@ namespace richedit_sharp_test
 									temp2 = i;
 								string atrybut = x.Substring(temp, temp2-temp);
 								if(atrybut == "ul")
-									ul = true;
+									ul = (temp2 == i); //{\ul0 (Mono) to wyłączenie podkreślenia
 								else if(atrybut == "ulnone")
 									ul = false;
 								else if(atrybut == "b")
@@ -469,7 +471,7 @@ namespace richedit_sharp_test
 						}
  					}
 					//jeżeli span jest włączony, wyłączamy go =)
-					if(span_open)
+					if(span_open && span_aktywny) //Mono pisze atrybuty w kilku grupach, zamykamy tylko otwarty span
 					{
 						wynik += "</span>\n";
 						span_aktywny = false;
@@ -521,7 +523,7 @@ namespace richedit_sharp_test
 					if(stop_par - koniec > 7)
 					{
 						wynik += "<br />\n\n"; //dodajemy przejście do nowej linii
-						i = koniec + 5;
+						i = koniec + 3 + Environment.NewLine.Length; //za \par i znak(i) nowej linii
 						koniec = x.IndexOf("\\par",i+1);
 					}else break;
 				}
