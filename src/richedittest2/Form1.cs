@@ -499,7 +499,7 @@ namespace richedit_sharp_test
 					if(italic) tytul += " italic ";
 					if(bold) tytul += " bold ";
 					if(!italic && !bold) tytul += " normal ";
-					tytul += " " + fontsize + "px  " + czcionki[fontstyle] + "; ";
+					tytul += " " + (fontsize / 2.0).ToString(System.Globalization.CultureInfo.InvariantCulture) + "pt  " + czcionki[fontstyle] + "; "; //\fs to pół punktu
 					if(ul) tytul += " text-decoration: underline; ";
 					else tytul += " text-decoration: none; ";
 					tytul += " color: " + kolory[color] + ";\">";

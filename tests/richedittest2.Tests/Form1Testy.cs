@@ -173,16 +173,16 @@ namespace richedit_sharp_test.Testy
 </head>
 <body>
 <span style=""font-family: 'DejaVu Sans', sans-serif;"">
-<span style=""font:  bold  16px  'DejaVu Sans';  text-decoration: none;  color: rgb(255,0,0) ;"">Hel</span>
-<span style=""font:  bold  16px  'DejaVu Sans';  text-decoration: none;  color: rgb(0,0,0) ;"">lo</span>
-<span style=""font:  normal  16px  'DejaVu Sans';  text-decoration: none;  color: rgb(0,0,0) ;""> </span>
-<span style=""font:  italic  16px  'DejaVu Sans';  text-decoration: none;  color: rgb(0,0,0) ;"">world</span>
-<span style=""font:  normal  16px  'DejaVu Sans';  text-decoration: none;  color: rgb(0,0,0) ;"">
+<span style=""font:  bold  8pt  'DejaVu Sans';  text-decoration: none;  color: rgb(255,0,0) ;"">Hel</span>
+<span style=""font:  bold  8pt  'DejaVu Sans';  text-decoration: none;  color: rgb(0,0,0) ;"">lo</span>
+<span style=""font:  normal  8pt  'DejaVu Sans';  text-decoration: none;  color: rgb(0,0,0) ;""> </span>
+<span style=""font:  italic  8pt  'DejaVu Sans';  text-decoration: none;  color: rgb(0,0,0) ;"">world</span>
+<span style=""font:  normal  8pt  'DejaVu Sans';  text-decoration: none;  color: rgb(0,0,0) ;"">
 <br />
 
 </span>
-<span style=""font:  normal  16px  'DejaVu Sans';  text-decoration: underline;  color: rgb(0,0,0) ;"">Second</span>
-<span style=""font:  normal  16px  'DejaVu Sans';  text-decoration: none;  color: rgb(0,0,0) ;""> line</span>
+<span style=""font:  normal  8pt  'DejaVu Sans';  text-decoration: underline;  color: rgb(0,0,0) ;"">Second</span>
+<span style=""font:  normal  8pt  'DejaVu Sans';  text-decoration: none;  color: rgb(0,0,0) ;""> line</span>
 </span>
 </body>
 </html>", Kontrolka<RichTextBox>("wynik_HTML").Text);
@@ -195,7 +195,7 @@ namespace richedit_sharp_test.Testy
 			zawartosc.Select(6, 4);
 			Dialog("bt_Font", SerifCzerwony);
 			Klik("bt_Konwersja");
-			Assert.Contains("16px  'DejaVu Serif';  text-decoration: none;  color: rgb(255,0,0) ;\">beta</span>", Kontrolka<RichTextBox>("wynik_HTML").Text);
+			Assert.Contains("8pt  'DejaVu Serif';  text-decoration: none;  color: rgb(255,0,0) ;\">beta</span>", Kontrolka<RichTextBox>("wynik_HTML").Text);
 		}
 
 		[Fact]
