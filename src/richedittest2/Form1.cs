@@ -405,7 +405,7 @@ namespace richedit_sharp_test
 
 			for(i = start; i < stop_par; i++)
 			{
-				if(x[i] == '\\' && x[i+1] != '\\')
+				if(x[i] == '\\' && x[i+1] != '\\' && x[i+1] != '{' && x[i+1] != '}') //\\, \{ i \} to znaki tekstu
 				{
 					start = i;
 					koniec = x.IndexOf(' ',start,koniec-i); //najpierw sprawdzamy czy nie mamy do czynienia z\pard
@@ -485,9 +485,9 @@ namespace richedit_sharp_test
 				ind = i; //ustawiamy poczatek i, indeks tekstu
 				for(i=i; i <= koniec; i++)
 					if(x[i] == '\\')
-						if(x[i+1] != '\\')
+						if(x[i+1] != '\\' && x[i+1] != '{' && x[i+1] != '}')
 							break;
-						else i++; //jeżeli spotkamy	\\	
+						else i++; //jeżeli spotkamy	\\, \{ lub \}	
 				
 				if(span_open) //blok dla elementów span
 				{
@@ -509,7 +509,7 @@ namespace richedit_sharp_test
 					span_open = false;
 					span_aktywny = true;
 				}
-				wynik += x.Substring(ind,i-ind).Replace("\\\\","\\"); //wrzucamy sam tekst
+				wynik += x.Substring(ind,i-ind).Replace("\\\\","\\").Replace("\\{","{").Replace("\\}","}").Replace("&","&amp;").Replace("<","&lt;").Replace(">","&gt;"); //wrzucamy sam tekst, znaki HTML zamienione
 				//na koniec sprawdzamy dlaczego wyszło z pętli
 				//jeżeli wyszło z pętli znaczyć to może że \par = koniec, lub \\ = w środku tekstu
 				if(i != koniec)//jeżeli to \\ to wyłączamy tekstu, i zmniejszamy i 

@@ -199,6 +199,14 @@ namespace richedit_sharp_test.Testy
 		}
 
 		[Fact]
+		public void Konwertuj_zamienia_znaki_HTML_i_zachowuje_nawiasy()
+		{
+			zawartosc.Text = "a<b> & {c}";
+			Klik("bt_Konwersja");
+			Assert.Contains(">a&lt;b&gt; &amp; {c}</span>", Kontrolka<RichTextBox>("wynik_HTML").Text);
+		}
+
+		[Fact]
 		public void Konwertuj_pustego_edytora_daje_pusta_strone()
 		{
 			Klik("bt_Konwersja");
