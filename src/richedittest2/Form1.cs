@@ -555,6 +555,8 @@ namespace richedit_sharp_test
 
 		private void bt_B_Click(object sender, System.EventArgs e)
 		{
+			if(zawartosc.SelectionFont == null) //zaznaczenie z kilkoma czcionkami, bierzemy czcionkę edytora
+				zawartosc.SelectionFont = zawartosc.Font;
 			zawartosc.SelectionFont = new 
 				Font(zawartosc.SelectionFont.FontFamily,
 				zawartosc.SelectionFont.Size, 
@@ -567,6 +569,8 @@ namespace richedit_sharp_test
 
 		private void bt_U_Click(object sender, System.EventArgs e)
 		{
+			if(zawartosc.SelectionFont == null) //zaznaczenie z kilkoma czcionkami, bierzemy czcionkę edytora
+				zawartosc.SelectionFont = zawartosc.Font;
 			zawartosc.SelectionFont = new 
 				Font(zawartosc.SelectionFont.FontFamily,
 				zawartosc.SelectionFont.Size, 
@@ -580,6 +584,8 @@ namespace richedit_sharp_test
 
 		private void bt_I_Click(object sender, System.EventArgs e)
 		{
+			if(zawartosc.SelectionFont == null) //zaznaczenie z kilkoma czcionkami, bierzemy czcionkę edytora
+				zawartosc.SelectionFont = zawartosc.Font;
 			zawartosc.SelectionFont = new 
 				Font(zawartosc.SelectionFont.FontFamily,
 				zawartosc.SelectionFont.Size, 
@@ -593,6 +599,8 @@ namespace richedit_sharp_test
 
 		private void cb_rozmiar_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if(zawartosc.SelectionFont == null) //zaznaczenie z kilkoma czcionkami, bierzemy czcionkę edytora
+				zawartosc.SelectionFont = zawartosc.Font;
 			zawartosc.SelectionFont = new 
 				Font(zawartosc.SelectionFont.FontFamily,
 				Convert.ToInt32(cb_rozmiar.SelectedItem), 

@@ -112,6 +112,9 @@ namespace richedit_sharp_test.Testy
 			zawartosc.Select(6, 4);
 			Klik(przycisk);
 			Assert.Equal(styl, zawartosc.SelectionFont.Style);
+			zawartosc.Select(0, 10); //zaznaczenie z dwoma czcionkami
+			Klik(przycisk);
+			Assert.Equal(styl, zawartosc.SelectionFont.Style);
 			Klik(przycisk);
 			Assert.Equal(FontStyle.Regular, zawartosc.SelectionFont.Style);
 		}
@@ -123,6 +126,9 @@ namespace richedit_sharp_test.Testy
 			zawartosc.Select(6, 4);
 			Kontrolka<ComboBox>("cb_rozmiar").SelectedItem = "14";
 			Assert.Equal(14f, zawartosc.SelectionFont.SizeInPoints);
+			zawartosc.Select(0, 10); //zaznaczenie z dwoma rozmiarami
+			Kontrolka<ComboBox>("cb_rozmiar").SelectedItem = "10";
+			Assert.Equal(10f, zawartosc.SelectionFont.SizeInPoints);
 		}
 
 		[Fact]
