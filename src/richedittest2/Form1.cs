@@ -483,7 +483,7 @@ namespace richedit_sharp_test
 						continue;
 				}
 				ind = i; //ustawiamy poczatek i, indeks tekstu
-				for(i=i; i <= koniec; i++)
+				for(; i <= koniec; i++)
 					if(x[i] == '\\')
 						if(x[i+1] != '\\' && x[i+1] != '{' && x[i+1] != '}')
 							break;
