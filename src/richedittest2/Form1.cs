@@ -400,7 +400,7 @@ namespace richedit_sharp_test
 			
 			bool ul=false,bold = false,italic = false;
 			int fontsize=0;
-			int fontstyle=0;
+			int font=0;
 			int color=0; 
 
 			for(i = start; i < stop_par; i++)
@@ -449,7 +449,7 @@ namespace richedit_sharp_test
 								}
 								else if(atrybut == "f")
 								{
-									fontstyle = Convert.ToInt32(x.Substring(temp2,i-temp2));
+									font = Convert.ToInt32(x.Substring(temp2,i-temp2));
 								}
 								else if(atrybut == "fs")
 								{
@@ -499,7 +499,7 @@ namespace richedit_sharp_test
 					if(italic) tytul += " italic ";
 					if(bold) tytul += " bold ";
 					if(!italic && !bold) tytul += " normal ";
-					tytul += " " + (fontsize / 2.0).ToString(System.Globalization.CultureInfo.InvariantCulture) + "pt  " + czcionki[fontstyle] + "; "; //\fs to pół punktu
+					tytul += " " + (fontsize / 2.0).ToString(System.Globalization.CultureInfo.InvariantCulture) + "pt  " + czcionki[font] + "; "; //\fs to pół punktu
 					if(ul) tytul += " text-decoration: underline; ";
 					else tytul += " text-decoration: none; ";
 					tytul += " color: " + kolory[color] + ";\">";
