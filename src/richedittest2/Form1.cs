@@ -46,8 +46,7 @@ namespace richedit_sharp_test
 			bt_Color.BackColor = zawartosc.ForeColor;
 			//ustawiamy informacje o pierwszym fontcie
 			tb_Font.Text = zawartosc.Font.FontFamily.Name;
-			int b = (int)zawartosc.Font.SizeInPoints;
-			cb_rozmiar.SelectedItem = b.ToString();
+			cb_rozmiar.SelectedItem = ((int)zawartosc.Font.SizeInPoints).ToString();
 		}
 
 		/// <summary>
