@@ -542,12 +542,12 @@ namespace richedit_sharp_test
 
 		private void bt_Color_Click(object sender, System.EventArgs e)
 		{
-			ColorDialog a = new ColorDialog();
-			a.AllowFullOpen = false;
-			a.ShowHelp = true;
-			a.Color = bt_Color.BackColor;
-			if(a.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-				this.bt_Color.BackColor = a.Color;
+			ColorDialog dialog = new ColorDialog();
+			dialog.AllowFullOpen = false;
+			dialog.ShowHelp = true;
+			dialog.Color = bt_Color.BackColor;
+			if(dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+				this.bt_Color.BackColor = dialog.Color;
 			zawartosc.SelectionColor = bt_Color.BackColor;
 			zawartosc.Focus();
 		}
@@ -613,16 +613,16 @@ namespace richedit_sharp_test
 
 		private void bt_Font_Click(object sender, System.EventArgs e)
 		{
-			FontDialog a = new FontDialog();
-			a.ShowColor = true;
-			a.Font = zawartosc.SelectionFont;
-			a.Color = zawartosc.SelectionColor;
-			if(a.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
+			FontDialog dialog = new FontDialog();
+			dialog.ShowColor = true;
+			dialog.Font = zawartosc.SelectionFont;
+			dialog.Color = zawartosc.SelectionColor;
+			if(dialog.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
 			{
-				zawartosc.SelectionFont = a.Font;
-				zawartosc.SelectionColor = a.Color;
+				zawartosc.SelectionFont = dialog.Font;
+				zawartosc.SelectionColor = dialog.Color;
 			}
-			this.tb_Font.Text = a.Font.FontFamily.Name;
+			this.tb_Font.Text = dialog.Font.FontFamily.Name;
 			zawartosc.Focus();
 		}
 
